@@ -1,0 +1,13 @@
+using ICSharpCode.SharpZipLib.Core;
+using ICSharpCode.SharpZipLib.Zip;
+using ICSharpCode.SharpZipLib.Zip.Compression;
+using ICSharpCode.SharpZipLib.Zip.Compression.Streams;
+
+namespace ICSharpCode.SharpZipLib.Tar
+{
+	/// <summary>
+	/// A delegate that can be registered to receive messages during
+	/// read and write operations on a Tar archive.
+	/// </summary>
+	public delegate void ProgressMessageHandler(TarArchive archive, TarEntry entry, string message);
+}
