@@ -69,7 +69,7 @@ namespace GalteRia.Classes
         public static void appShortcutToDesktop(string name, string target, string folder)
         {
             File.WriteAllText(Path.Combine(folder, name + ".url"),
-                "[InternetShortcut]\r\nURL=file:///" + target.Replace('\\', '/') + "\r\nIconIndex=0\r\nIconFile=" + target + "\r\n");
+                "[InternetShortcut]\r\nURL=file:///" + target.Replace('\\', '/').TrimStart('/') + "\r\n");
         }
 
         /// <summary>
