@@ -29,8 +29,7 @@ namespace GalteRia.Classes
         /// </summary>
         public static void AddLogEntry(string entry, Hashtable options)
         {
-            lock (options.SyncRoot)
-                options["Log"] = (string)options["Log"] + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " " + entry + "\r\n";
+            options["Log"] = (string)options["Log"] + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " " + entry + "\r\n";
         }
 
         public static void AddError(string entry, Hashtable options)

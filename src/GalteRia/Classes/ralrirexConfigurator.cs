@@ -37,17 +37,21 @@ namespace GalteRia.Classes
             config.Save();
         }
 
-        public static void SetConnectionDetails(string installDir, string server, string database, string password, string username)
+        private static string ConnectionString(string server, string database, string password, string username)
         {
             SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder();
             builder.DataSource = server;
             builder.InitialCatalog = database;
             builder.UserID = username;
             builder.Password = password;
+            return builder.ConnectionString;
+        }
 
+        public static void SetConnectionDetails(string installDir, string server, string database, string password, string username)
+        {
             Configuration config = OpenConfig(installDir);
             config.ConnectionStrings.ConnectionStrings.Remove("Garvidex");
-            config.ConnectionStrings.ConnectionStrings.Add(new ConnectionStringSettings("Garvidex", builder.ConnectionString, "System.Data.SqlClient"));
+            config.ConnectionStrings.ConnectionStrings.Add(new ConnectionStringSettings("Garvidex", ConnectionString(server, database, password, username), "System.Data.SqlClient"));
             config.Save();
         }
 
@@ -56,13 +60,7 @@ namespace GalteRia.Classes
         /// </summary>
         public static int GetAppSettingsPatchNumber(Account account)
         {
-            SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder();
-            builder.DataSource = account.DatabaseServer;
-            builder.InitialCatalog = account.DatabaseReference;
-            builder.UserID = account.DatabaseUsername;
-            builder.Password = account.DatabasePassword;
-
-            using (SqlConnection con = new SqlConnection(builder.ConnectionString))
+            using (SqlConnection con = new SqlConnection(ConnectionString(account.DatabaseServer, account.DatabaseReference, account.DatabasePassword, account.DatabaseUsername)))
             {
                 con.Open();
                 SqlCommand cmd = new SqlCommand("SELECT SettingValue FROM AppSettings WHERE SettingName = @name AND SettingCategory = @category", con);
