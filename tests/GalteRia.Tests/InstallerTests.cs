@@ -105,11 +105,7 @@ namespace GalteRia.Tests
                 closer.Start();
 
                 install.PerformClick();
-                while (closer.IsAlive)
-                {
-                    Application.DoEvents();
-                    Thread.Sleep(20);
-                }
+                PumpUntil(() => !closer.IsAlive);
 
                 Assert.Equal("Garvidex installation", caption);
                 Assert.Equal(new[] { "Permission to install: passed", "Check web access: passed", "Check connectivity with the data cloud: passed" },
@@ -135,8 +131,8 @@ namespace GalteRia.Tests
         }
 
         /// <summary>
-        /// Runs Installer.Install() with the options that the main form sets after the login, and
-        /// pumps this thread's messages, where the Installer reports, until OnComplete.
+        /// Runs Installer.Install() with the options that the main form sets after the login, until
+        /// OnComplete.
         /// </summary>
         static Hashtable Install(Account account, CheckCancel cancel)
         {
@@ -150,15 +146,23 @@ namespace GalteRia.Tests
                 installer.onSetBusy += busy => { };
                 installer.OnComplete += (sender, e) => completed = true;
                 installer.Install();
-                DateTime deadline = DateTime.Now.AddSeconds(60);
-                while (!completed && DateTime.Now < deadline)
-                {
-                    Application.DoEvents();
-                    Thread.Sleep(20);
-                }
-                Assert.True(completed, "the install did not complete");
+                PumpUntil(() => completed);
                 return installer.options;
             }
+        }
+
+        /// <summary>
+        /// Pumps this thread's messages, where the forms and the Installer report, until done.
+        /// </summary>
+        static void PumpUntil(Func<bool> done)
+        {
+            DateTime deadline = DateTime.Now.AddSeconds(60);
+            while (!done() && DateTime.Now < deadline)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            Assert.True(done(), "timed out");
         }
 
         /// <summary>
