@@ -3,6 +3,7 @@ using System.Collections;
 using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using GalteRia.Classes;
@@ -125,6 +126,20 @@ namespace GalteRia.Tests
                 Assert.False(panel.Enabled);
                 spinner.Stop();
                 Assert.True(panel.Enabled);
+            }
+            using (Form form = new Form())
+            {
+                form.Show();
+                ControlSpinner spinner = new ControlSpinner(form);
+                spinner.Start();
+                Thread.Sleep(300);
+                spinner.Start("Installing");
+                Thread.Sleep(1000);
+                // The second spin thread goes on after the first one's abort, and Stop ends it.
+                Thread spin = (Thread)typeof(ControlSpinner).GetField("longTaskThread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(spinner);
+                Assert.True(spin != null && spin.IsAlive);
+                spinner.Stop();
+                Assert.True(spin.Join(2000));
             }
             for (int i = 0; i < 12; i++)
                 Assert.IsAssignableFrom<System.Drawing.Image>(GalteRia.Images.SpinnerResource.ResourceManager.GetObject("spinner_" + i));

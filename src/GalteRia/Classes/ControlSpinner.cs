@@ -88,8 +88,10 @@ namespace GalteRia.Classes
                         }
                         gr.DrawImage(img, (ctr.Width / 2) - (img.Width / 2), (ctr.Height / 2) - (img.Height / 2));
                         if (text != "")
-                            gr.DrawString(text, new Font(FontFamily.GenericSansSerif, 12, FontStyle.Bold), Brushes.DarkGray, (ctr.Width / 2) + (img.Width / 2) + 10, (ctr.Height / 2));
+                            using (Font font = new Font(FontFamily.GenericSansSerif, 12, FontStyle.Bold))
+                                gr.DrawString(text, font, Brushes.DarkGray, (ctr.Width / 2) + (img.Width / 2) + 10, (ctr.Height / 2));
                         gr.Dispose();
+                        img.Dispose();
                         spinIndex++;
                         if (spinIndex > 11)
                             spinIndex = 0;
@@ -101,14 +103,17 @@ namespace GalteRia.Classes
                     }
                     catch
                     {
-                        // Any drawing failure ends the spinner and clears the thread field.
+                        // Any drawing failure ends the spinner and clears the thread field, unless
+                        // a new spin thread has taken it.
                         Thread.Sleep(500);
-                        longTaskThread = null;
+                        if (longTaskThread == Thread.CurrentThread)
+                            longTaskThread = null;
                         return;
                     }
                 }
 
-                longTaskThread = null;
+                if (longTaskThread == Thread.CurrentThread)
+                    longTaskThread = null;
             }
 
         }
