@@ -89,6 +89,24 @@ namespace GalteRia.Tests
             Assert.Equal(true, options["Failed"]);
             Assert.StartsWith("Step: Check current version number : Error : Failed to retrieve patch number from database with error: Login failed for user",
                 (string)options["InstallError"]);
+
+            // A database that fails the connection test on every attempt stops the install.
+            account.DatabasePassword = "Db-Demo-77";
+            RunSql(account, "ALTER TABLE [Order] RENAME TO [OrderAway]");
+            try
+            {
+                closer = new Thread(() => caption = CloseMessageBox());
+                closer.Start();
+                options = Install(account, () => false);
+                closer.Join();
+            }
+            finally
+            {
+                RunSql(account, "ALTER TABLE [OrderAway] RENAME TO [Order]");
+            }
+            Assert.Equal(true, options["Failed"]);
+            Assert.StartsWith("Step: Test Database connection : Error : ", (string)options["InstallError"]);
+            Assert.DoesNotContain("Database test completed", (string)options["Log"]);
         }
 
         [Fact]
@@ -178,6 +196,16 @@ namespace GalteRia.Tests
                 Thread.Sleep(20);
             }
             Assert.True(done(), "timed out");
+        }
+
+        static void RunSql(Account account, string sql)
+        {
+            SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder { DataSource = account.DatabaseServer, InitialCatalog = account.DatabaseReference, UserID = account.DatabaseUsername, Password = account.DatabasePassword };
+            using (SqlConnection con = new SqlConnection(builder.ConnectionString))
+            {
+                con.Open();
+                new SqlCommand(sql, con).ExecuteNonQuery();
+            }
         }
 
         /// <summary>

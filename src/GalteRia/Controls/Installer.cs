@@ -217,7 +217,8 @@ namespace GalteRia.Controls
                     }
                     catch
                     {
-                        i++;   
+                        if (++i == 10)
+                            throw;
                     }
                 }
                 CodeHelper.AddLogEntry("Database test completed", this.options);
