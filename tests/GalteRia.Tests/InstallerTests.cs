@@ -91,7 +91,7 @@ namespace GalteRia.Tests
                 (string)options["InstallError"]);
 
             // A database that fails the connection test on every attempt stops the install.
-            account.DatabasePassword = "Db-Demo-77";
+            account = CodeHelper.GarvidexClient.AuthorizeByLogin(TestLogin.Login, TestLogin.Password).DataObject;
             RunSql(account, "ALTER TABLE [Order] RENAME TO [OrderAway]");
             try
             {
@@ -200,8 +200,7 @@ namespace GalteRia.Tests
 
         static void RunSql(Account account, string sql)
         {
-            SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder { DataSource = account.DatabaseServer, InitialCatalog = account.DatabaseReference, UserID = account.DatabaseUsername, Password = account.DatabasePassword };
-            using (SqlConnection con = new SqlConnection(builder.ConnectionString))
+            using (SqlConnection con = new SqlConnection(ralrirexConfigurator.ConnectionString(account.DatabaseServer, account.DatabaseReference, account.DatabasePassword, account.DatabaseUsername)))
             {
                 con.Open();
                 new SqlCommand(sql, con).ExecuteNonQuery();

@@ -37,7 +37,7 @@ namespace GalteRia.Classes
             config.Save();
         }
 
-        private static string ConnectionString(string server, string database, string password, string username)
+        internal static string ConnectionString(string server, string database, string password, string username)
         {
             SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder();
             builder.DataSource = server;
