@@ -1,11 +1,5 @@
 using System;
 
-using ICSharpCode.SharpZipLib.Core;
-using ICSharpCode.SharpZipLib.Tar;
-using ICSharpCode.SharpZipLib.Zip;
-using ICSharpCode.SharpZipLib.Zip.Compression;
-using ICSharpCode.SharpZipLib.Zip.Compression.Streams;
-
 namespace GalteRia
 {
     /// <summary>

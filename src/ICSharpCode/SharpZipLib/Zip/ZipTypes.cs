@@ -1,12 +1,6 @@
 using System;
 using System.IO;
 
-using ICSharpCode.SharpZipLib.Core;
-using ICSharpCode.SharpZipLib.Tar;
-using ICSharpCode.SharpZipLib.Zip;
-using ICSharpCode.SharpZipLib.Zip.Compression;
-using ICSharpCode.SharpZipLib.Zip.Compression.Streams;
-
 namespace ICSharpCode.SharpZipLib.Zip
 {
 	/// <summary>
