@@ -32,10 +32,10 @@ namespace GalteRia.Classes.PreReq
 
             try
             {
-                int sa = 0;
-                // Allows up to 10 attempts, and success sets sa to 99 to leave the loop. The tenth
+                int attempts = 0;
+                // Allows up to 10 attempts, and success sets attempts to 99 to leave the loop. The tenth
                 // failure is rethrown and wrapped with advice.
-                while (sa < 10)
+                while (attempts < 10)
                 {
                     try
                     {
@@ -45,14 +45,14 @@ namespace GalteRia.Classes.PreReq
                             System.Data.SqlClient.SqlCommand cmd = new System.Data.SqlClient.SqlCommand("SELECT * FROM [readme]", conn);
                             // Rows are not read. The query only has to run.
                             cmd.ExecuteNonQuery();
-                            sa = 99;
+                            attempts = 99;
                             conn.Close();
                         }
                     }
                     catch
                     {
-                        sa++;
-                        if (sa >= 10)
+                        attempts++;
+                        if (attempts >= 10)
                             throw;
                     }
                 }
