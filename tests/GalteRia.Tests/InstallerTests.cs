@@ -104,6 +104,7 @@ namespace GalteRia.Tests
             {
                 RunSql(account, "ALTER TABLE [OrderAway] RENAME TO [Order]");
             }
+            Assert.Equal("Installation error", caption);
             Assert.Equal(true, options["Failed"]);
             Assert.StartsWith("Step: Test Database connection : Error : ", (string)options["InstallError"]);
             Assert.DoesNotContain("Database test completed", (string)options["Log"]);
